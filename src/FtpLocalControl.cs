@@ -1,0 +1,397 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Windows.Forms;
+// gui specific
+using System.Drawing;
+
+namespace Ftp
+{
+	/// <summary>
+	/// FtpLocalControl contains operations for local window's listview.
+	/// </summary>
+	public class FtpLocalControl
+	{
+		/// <summary>
+		/// local folder or file?
+		/// </summary>
+		public bool isDir = true;
+
+		public static FtpClient main = new FtpClient();
+		public static ListView LocalView = new ListView();
+		public static Form fmkdir = new Form();
+		public static TextBox t1 = new TextBox();
+		public static Button mb1 = new Button();
+		public static Button mb2 = new Button();
+		public static Label ml1 = new Label();
+
+		/// <summary>
+		/// Drive? or path?
+		/// </summary>
+		public static string current_path = "";
+
+		/// <summary>
+		/// Constructor
+		/// </summary>
+		public FtpLocalControl()
+		{
+		}
+
+		public ListView addListView()
+		{
+			// Initial directory.
+			current_path = "c:\\";
+
+			ImageList LocalListImage = new ImageList();
+
+			// Get Directory's and file's Name
+			string[] LocalDir = Directory.GetDirectories(current_path);
+			string[] LocalFile = Directory.GetFiles(current_path);
+			string[] Drives = Directory.GetLogicalDrives();
+
+			// Abstract Full Path
+			string current = current_dir("");
+      
+			fmkdir.Size = new Size(275,120);
+			fmkdir.Text = "New Folder";
+			fmkdir.HelpButton = false;
+			fmkdir.MaximizeBox = false;
+			fmkdir.MinimizeBox = false;
+			fmkdir.FormBorderStyle = FormBorderStyle.FixedDialog;
+			ml1.Location = new Point(10,10);
+			ml1.Text = "Name of Folder";
+			t1.Location = new Point(10,35);
+			t1.Width = 250;
+			mb1.Location = new Point(60,65);
+			mb1.Text = "OK";
+			mb2.Location = new Point(140,65);
+			mb2.Text = "Cancel";
+			mb1.Click += new EventHandler(this.Mdir_OKClick);
+			mb2.Click += new EventHandler(this.Mdir_CancelClick);
+
+			// Refresh Listview
+			Refresh();
+
+			// Adding directory name in listview
+			foreach(string i in LocalDir)
+			{
+				// Strips the parent folder from the full path; current equals current_path here,
+				// and "c:\" already ends in a separator, so no extra character is removed.
+				LocalView.Items.Add(daddItem(new ListViewItem(), i.Remove(0, current.Length)));
+			}
+
+			// Adding file name in listview
+			foreach(string i in LocalFile)
+			{
+				LocalView.Items.Add(faddItem(new ListViewItem(), i.Remove(0, current.Length)));
+			}
+
+			LocalView.LargeImageList = LocalListImage;
+
+			return LocalView;
+		}
+
+		/// <summary>
+		/// Using LocalView
+		/// </summary>
+		/// <param name="path"></param>
+		public void GetListView(string path)
+		{
+			ImageList LocalListImage = new ImageList();
+
+			// Get Directory's and file's Name
+			string[] LocalDir = Directory.GetDirectories(current_dir(path));
+			string[] LocalFile = Directory.GetFiles(current_dir(path));
+
+			string[] drives = Directory.GetLogicalDrives();
+
+			// get current path
+			string current = current_dir(path);
+			// Stores the folder with a trailing "/" so item names can be appended directly; the +1
+			// below skips the separator that GetDirectories puts between folder and name.
+			current_path = current + "/";
+		
+			Refresh();
+
+			foreach(string i in LocalDir)
+			{
+				LocalView.Items.Add(daddItem(new ListViewItem(), i.Remove(0, current.Length+1)));
+				LocalView.View = View.Details;
+			}
+
+			foreach(string i in LocalFile)
+			{
+				LocalView.Items.Add(faddItem(new ListViewItem(), i.Remove(0, current.Length+1)));
+			}
+
+			LocalView.LargeImageList = LocalListImage;
+		}
+
+		/// <summary>
+		/// If user wants to going to parents's directory, it turns them to parent's directory.
+		/// </summary>
+		public void getParentView()
+		{
+			ImageList LocalListImage = new ImageList();
+
+			string parent = get_parent(current_path);
+			string[] LocalFile = Directory.GetFiles(get_parent(current_path));
+			string[] LocalDir = Directory.GetDirectories(get_parent(current_path));
+
+			Refresh();
+
+			// Adding Directory name in Listview
+			foreach(string i in LocalDir)
+			{
+				// Only parent.Length is removed, so folder names keep their leading separator,
+				// unlike files below which drop it with +1.
+				LocalView.Items.Add(daddItem(new ListViewItem(), i.Remove(0, parent.Length)));
+			}
+			// Adding File name in Listview
+			foreach(string i in LocalFile)
+			{
+				LocalView.Items.Add(faddItem(new ListViewItem(), i.Remove(0, parent.Length+1)));
+			}
+
+			LocalView.LargeImageList = LocalListImage;
+		}
+
+		/// <summary>
+		/// LocalView DoubleClick event method
+		/// </summary>
+		public void LocalView_DoubleClick(Object sender, EventArgs e)
+		{
+			// Each selected item is appended to the current path in turn, so selecting several
+			// nests them.
+			foreach(ListViewItem item in LocalView.SelectedItems)
+			{
+				Console.WriteLine(item.Text.Trim());
+				GetListView(item.Text.Trim());
+			}
+		}
+		
+		/// <summary>
+		/// LocalView MakeDirectory buttonclick event
+		/// </summary>
+		public void LocalView_Mkdir_Click(Object sender, EventArgs e)
+		{
+			fmkdir.Controls.Add(mb1);
+			fmkdir.Controls.Add(mb2);
+			fmkdir.Controls.Add(ml1);
+			fmkdir.Controls.Add(t1);
+			// Focus goes to the name box first, then to OK.
+			t1.TabIndex = 1;
+			mb1.TabIndex = 2;
+			fmkdir.Activate();
+			fmkdir.ShowDialog();
+			Console.WriteLine("hi");
+		}
+
+		/// <summary>
+		/// OK button click
+		/// </summary>
+		private void Mdir_OKClick(Object sender, EventArgs e)
+		{
+			// directory already exist
+			if (Directory.Exists(current_path + t1.Text.Trim()))
+			{
+				// Previously, fail to create directory
+				main.pro_win("* Error: Directory Allready Exists  " + t1.Text.Trim());
+				fmkdir.Close();
+			}
+			else
+			{
+				// create a new directory.
+				Directory.CreateDirectory(current_path + t1.Text.Trim());
+				// Notice complete to create a directory
+				main.pro_win("* Directory <" + t1.Text.Trim() + "> successfully created");
+				// we'll reresh by asking the parent to show us where we are
+				GetListView(" ");
+				fmkdir.Close();
+			}
+			t1.Text = "";
+		}
+
+		/// <summary>
+		/// Cancel button click
+		/// </summary>
+		private void Mdir_CancelClick(Object sender, EventArgs e)
+		{
+			fmkdir.Close();
+		}
+
+		/// <summary>
+		/// Refresh button click
+		/// </summary>
+		public void LocalView_Refresh_Click(Object sender, EventArgs e)
+		{
+			GetListView(" ");
+			Console.WriteLine("hi");
+		}
+		
+		/// <summary>
+		/// Delete button click
+		/// </summary>
+		public void LocalView_Delete_Click(Object sender, EventArgs e)
+		{
+			// get source directory
+			foreach(ListViewItem item in LocalView.SelectedItems)
+			{
+				// Check Directory or not
+				if((item.SubItems[2].ToString().Remove(0,item.SubItems[2].ToString().IndexOf("{") + 1)).Equals("Dir}"))
+				{
+					// Directory deletion
+					try
+					{
+						// false makes Delete fail on a non-empty folder; that IOException is
+						// reported as not empty.
+						Directory.Delete(current_path + item.Text.Trim(), false);
+						main.pro_win("* Directory <" + item.Text.Trim() + "> successfully deleted");
+					}
+					catch(IOException)
+					{
+						main.pro_win("* Directory cannot be deleted : Directory Not empty");
+					}
+					Console.WriteLine(item.SubItems[2].ToString());
+
+				}
+				else
+				{
+					// File deletion
+					File.Delete(current_path + item.Text.Trim());
+					main.pro_win("* File <" + item.Text.Trim() + "> successfully deleted");
+					Console.WriteLine(item.SubItems[2].ToString());
+
+				}
+				Console.WriteLine((item.SubItems[2].ToString().Remove(0,item.SubItems[2].ToString().IndexOf("{"))));
+			}
+
+			GetListView(" ");
+		}
+
+		/// <summary>
+		/// Refresh Listview 
+		/// </summary>
+		private void Refresh()
+		{
+			LocalView.Clear();
+			LocalView.Items.Add("..",0);
+			LocalView.Columns.Add("Name" ,-2,HorizontalAlignment.Center);
+			LocalView.Columns.Add("Size" ,-2,HorizontalAlignment.Center);
+			LocalView.Columns.Add("Type" ,-2,HorizontalAlignment.Center);
+		}
+
+		/// <summary>
+		/// directory's attribute is printed to listview
+		/// </summary>
+		private ListViewItem daddItem(ListViewItem arList, string substr)
+		{
+			// type of Directory
+			DirectoryInfo dir = new DirectoryInfo(current_path + substr); 
+			arList = new ListViewItem(substr);     
+			arList.SubItems.Add("");   
+			// type of Directory
+			if(dir.Extension.Length == 0)
+			{
+				arList.SubItems.Add("Dir");
+				// daddItem and faddItem both use current_path, so they assume it already names the
+				// folder being listed.
+				isDir = true;
+			}
+			else
+			{
+				// don't need to determine
+				arList.SubItems.Add("");
+				isDir = false;
+			}
+
+			return arList;
+		}
+
+		/// <summary>
+		/// file's attribute is printed to listview
+		/// </summary>
+		private ListViewItem faddItem(ListViewItem arList, string substr)
+		{
+			arList = new ListViewItem(substr);
+			FileInfo fi = new FileInfo(current_path + substr);
+			// size
+			arList.SubItems.Add(fi.Length.ToString());
+
+			// type: extension taken from the item text
+			string sArray = arList.ToString(); 
+			// ListViewItem.ToString gives "ListViewItem: {name}"; the first 16 characters and the
+			// closing brace are removed, leaving just the name for the extension lookup.
+			sArray = sArray.Substring(16);
+			int len = sArray.Length;
+			sArray = sArray.Substring(0,len-1);
+			FileInfo fInfo = new FileInfo(sArray);
+			string sArray2 = fInfo.Extension;
+			arList.SubItems.Add(sArray2.TrimStart('.'));
+
+			return arList;
+		}
+
+		/// <summary>
+		/// Extract current directory on whatever the current drive is.
+		/// </summary>
+		private string current_dir(string path)
+		{		
+			// add path to directory
+			string mySource = "";
+			mySource = current_path + path;
+			// Drive
+			if(FtpClient.cbDrives.SelectedItem.ToString().Equals(path)) 
+			{
+				// When path equals the selected drive text, the drive alone is used, with a
+				// trailing space appended.
+				mySource = FtpClient.cbDrives.SelectedItem.ToString() + " ";
+			}
+
+			return mySource;
+		}
+
+		/// <summary>
+		/// Returns the full path of the parent directory.
+		/// </summary>
+		private string get_parent(string path)
+		{
+			string ParentAbsolutePath = "";
+      
+			try
+			{
+				// parent directory
+				DirectoryInfo DirInfo = Directory.GetParent(path);
+		
+				// Absolute Parent Path
+				ParentAbsolutePath = DirInfo.FullName;
+				System.Console.WriteLine(DirInfo.FullName);
+			}
+			catch(ArgumentNullException) 
+			{          
+				System.Console.WriteLine("Path is a null reference.");
+			}
+			catch(ArgumentException) 
+			{                
+				System.Console.WriteLine("Path is an empty string, contains only white spaces, or contains invalid " +
+					"characters.");
+			}
+
+			// On a root path GetParent returns null, so FullName throws a NullReferenceException,
+			// which these catches do not handle; on an argument error an empty string is returned.
+			return ParentAbsolutePath;
+		}
+
+		/// <summary>
+		/// This method will be used when changing Drives.
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		public void LocalView_ChangeDrive_Click(Object sender, EventArgs e)
+		{
+			string drivePath = ((MenuItem)sender).Text;
+
+			Console.WriteLine("localpath click : " + drivePath);       
+		}
+	}
+}
