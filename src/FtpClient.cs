@@ -250,9 +250,9 @@ public class FtpClient
  
 	//Defines the Imagelist which holds the connect and disconnect bitmap for the toolbar
 	//buttons
-	imageList.Images.Add(Image.FromFile("c:\\connect.bmp"));
-	imageList.Images.Add(Image.FromFile("c:\\disconnect.bmp"));
-	imageList.Images.Add(Image.FromFile("c:\\refresh.bmp"));
+	imageList.Images.Add(Image.FromFile("connect.bmp"));
+	imageList.Images.Add(Image.FromFile("disconnect.bmp"));
+	imageList.Images.Add(Image.FromFile("refresh.bmp"));
 	
 	//Defines the attributes for the Toolbar                    
 	toolBar.Appearance = ToolBarAppearance.Flat;
@@ -1020,10 +1020,10 @@ public class FtpClient
        	{
      	    try
             {
-                // Remote is refreshed first. If it throws, the local refresh is skipped and the
-                // exception is swallowed with no log entry.
-                RC.RemoteView_Refresh_Click(sender, e);
+                // Local is refreshed first, so it is refreshed even when the remote refresh throws
+                // without a connection; the exception is swallowed with no log entry.
                 LC.LocalView_Refresh_Click(sender, e);
+                RC.RemoteView_Refresh_Click(sender, e);
             }
             catch(Exception)
             {

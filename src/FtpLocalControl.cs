@@ -39,8 +39,8 @@ namespace Ftp
 
 		public ListView addListView()
 		{
-			// Initial directory.
-			current_path = "c:\\";
+			// Initial directory: the drive that MakeLocalDriveList selected.
+			current_path = FtpClient.cbDrives.SelectedItem.ToString();
 
 			ImageList LocalListImage = new ImageList();
 
@@ -76,7 +76,7 @@ namespace Ftp
 			foreach(string i in LocalDir)
 			{
 				// Strips the parent folder from the full path; current equals current_path here,
-				// and "c:\" already ends in a separator, so no extra character is removed.
+				// and a drive already ends in a separator, so no extra character is removed.
 				LocalView.Items.Add(daddItem(new ListViewItem(), i.Remove(0, current.Length)));
 			}
 
@@ -107,21 +107,21 @@ namespace Ftp
 
 			// get current path
 			string current = current_dir(path);
-			// Stores the folder with a trailing "/" so item names can be appended directly; the +1
-			// below skips the separator that GetDirectories puts between folder and name.
-			current_path = current + "/";
+			// Stores the folder with one trailing "/" so item names can be appended directly; at the
+			// root the drive "/" stays as it is.
+			current_path = current.TrimEnd('/') + "/";
 		
 			Refresh();
 
 			foreach(string i in LocalDir)
 			{
-				LocalView.Items.Add(daddItem(new ListViewItem(), i.Remove(0, current.Length+1)));
+				LocalView.Items.Add(daddItem(new ListViewItem(), Path.GetFileName(i)));
 				LocalView.View = View.Details;
 			}
 
 			foreach(string i in LocalFile)
 			{
-				LocalView.Items.Add(faddItem(new ListViewItem(), i.Remove(0, current.Length+1)));
+				LocalView.Items.Add(faddItem(new ListViewItem(), Path.GetFileName(i)));
 			}
 
 			LocalView.LargeImageList = LocalListImage;
@@ -143,14 +143,12 @@ namespace Ftp
 			// Adding Directory name in Listview
 			foreach(string i in LocalDir)
 			{
-				// Only parent.Length is removed, so folder names keep their leading separator,
-				// unlike files below which drop it with +1.
-				LocalView.Items.Add(daddItem(new ListViewItem(), i.Remove(0, parent.Length)));
+				LocalView.Items.Add(daddItem(new ListViewItem(), Path.GetFileName(i)));
 			}
 			// Adding File name in Listview
 			foreach(string i in LocalFile)
 			{
-				LocalView.Items.Add(faddItem(new ListViewItem(), i.Remove(0, parent.Length+1)));
+				LocalView.Items.Add(faddItem(new ListViewItem(), Path.GetFileName(i)));
 			}
 
 			LocalView.LargeImageList = LocalListImage;
@@ -238,7 +236,7 @@ namespace Ftp
 			foreach(ListViewItem item in LocalView.SelectedItems)
 			{
 				// Check Directory or not
-				if((item.SubItems[2].ToString().Remove(0,item.SubItems[2].ToString().IndexOf("{") + 1)).Equals("Dir}"))
+				if(item.SubItems[2].Text.Equals("Dir"))
 				{
 					// Directory deletion
 					try
@@ -291,7 +289,7 @@ namespace Ftp
 			arList = new ListViewItem(substr);     
 			arList.SubItems.Add("");   
 			// type of Directory
-			if(dir.Extension.Length == 0)
+			if(dir.Exists)
 			{
 				arList.SubItems.Add("Dir");
 				// daddItem and faddItem both use current_path, so they assume it already names the
@@ -318,13 +316,8 @@ namespace Ftp
 			// size
 			arList.SubItems.Add(fi.Length.ToString());
 
-			// type: extension taken from the item text
-			string sArray = arList.ToString(); 
-			// ListViewItem.ToString gives "ListViewItem: {name}"; the first 16 characters and the
-			// closing brace are removed, leaving just the name for the extension lookup.
-			sArray = sArray.Substring(16);
-			int len = sArray.Length;
-			sArray = sArray.Substring(0,len-1);
+			// type: extension taken from the item's name
+			string sArray = substr; 
 			FileInfo fInfo = new FileInfo(sArray);
 			string sArray2 = fInfo.Extension;
 			arList.SubItems.Add(sArray2.TrimStart('.'));
@@ -339,13 +332,12 @@ namespace Ftp
 		{		
 			// add path to directory
 			string mySource = "";
-			mySource = current_path + path;
+			mySource = current_path + path.Trim();
 			// Drive
 			if(FtpClient.cbDrives.SelectedItem.ToString().Equals(path)) 
 			{
-				// When path equals the selected drive text, the drive alone is used, with a
-				// trailing space appended.
-				mySource = FtpClient.cbDrives.SelectedItem.ToString() + " ";
+				// When path equals the selected drive text, the drive alone is used.
+				mySource = FtpClient.cbDrives.SelectedItem.ToString();
 			}
 
 			return mySource;

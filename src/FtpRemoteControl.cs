@@ -332,12 +332,12 @@ namespace Ftp
 				copysource = copyfile;
 
 				// Check Directory or not
-				if((item.SubItems[3].ToString().Remove(0,item.SubItems[3].ToString().IndexOf("{") + 1)).StartsWith("d"))
+				if(item.SubItems[3].Text.StartsWith("d"))
 				{
 					// Directory
 					FC.SysRmd(copysource);
 				}
-				else if((item.SubItems[3].ToString().Remove(0,item.SubItems[3].ToString().IndexOf("{") + 1)).StartsWith("-"))
+				else if(item.SubItems[3].Text.StartsWith("-"))
 				{
 					// File
 					FC.SysRmf(copysource);

@@ -58,9 +58,8 @@ namespace Ftp
 				DirectoryInfo dir = new DirectoryInfo(file);
 				try
 				{
-					// A name with no extension is taken as a folder, so a plain file without an
-					// extension is also refused here.
-					if(dir.Extension.Length == 0)
+					// A folder is refused here; any file is stored, with or without an extension.
+					if(dir.Exists)
 					{
 						// Directory
 						main.pro_win("* directory uploading is not supported",Color.Red);
@@ -109,8 +108,8 @@ namespace Ftp
 					main.pro_win("* directory downloading is not supported",Color.Red);
 				}
 			}
-			// The leading space is appended to the current path by current_dir; the local pane is
-			// rebuilt so the new file shows.
+			// current_dir trims the space and gives the current path; the local pane is rebuilt so
+			// the new file shows.
 			LC.GetListView(" ");
 		}
 

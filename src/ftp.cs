@@ -209,7 +209,14 @@ public class FtpAccess
 		stor=stor+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(stor),stor.Length,0);
 		
-		readCommandReply();
+		// Only a 125 or 150 reply means the file is coming on the data connection; otherwise,
+		// as for a folder, the data socket is closed and nothing is written.
+		commandReply r=readCommandReply();
+		if(r.code!=125&&r.code!=150)
+		{
+			slist.Close();
+			throw new IOException(r.message);
+		}
 
 		byte[] buf;
 		int n;
@@ -282,9 +289,10 @@ public class FtpAccess
 		s.Send(Encoding.ASCII.GetBytes(list),list.Length,0);
 
 		int n;
-		// Only a 150 reply means the listing is coming on the data connection; any other code
+		// A 125 or 150 reply means the listing is coming on the data connection; any other code
 		// skips reading it, but the closing reply is still read below.
-		if(readCommandReply().code==150)
+		commandReply r=readCommandReply();
+		if(r.code==125||r.code==150)
 		{
 			byte[] buf;
 			String serverreply="";
