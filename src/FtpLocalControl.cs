@@ -134,7 +134,6 @@ namespace Ftp
 		{
 			ImageList LocalListImage = new ImageList();
 
-			string parent = get_parent(current_path);
 			string[] LocalFile = Directory.GetFiles(get_parent(current_path));
 			string[] LocalDir = Directory.GetDirectories(get_parent(current_path));
 
