@@ -316,8 +316,7 @@ namespace Ftp
 			arList.SubItems.Add(fi.Length.ToString());
 
 			// type: extension taken from the item's name
-			string sArray = substr; 
-			FileInfo fInfo = new FileInfo(sArray);
+			FileInfo fInfo = new FileInfo(substr);
 			string sArray2 = fInfo.Extension;
 			arList.SubItems.Add(sArray2.TrimStart('.'));
 
