@@ -596,11 +596,14 @@ public class FtpClient
 			     transferR.Enabled = false;
                  separatorR.Visible = true;
                  deleteR.Visible = true;
+			     deleteR.Enabled = false;
 			     renameR.Visible = true;
 			     renameR.Enabled = false;
                  separator1R.Visible = true;
                  makefolderR.Visible = true;
+			     makefolderR.Enabled = false;
                  changefolderR.Visible = true;	
+			     changefolderR.Enabled = false;
 				 
 				 try
 				 {
@@ -710,9 +713,9 @@ public class FtpClient
             }
             catch(Exception err)
             {
-                // Failures from any action are written to the console only, not to the session
-                // log.
+                // Failures from any action are written to the console and to the session log.
                 Console.WriteLine(err);
+                FC.pro_win("* " + err.Message, Color.Red);
             }     
         }
     	
@@ -746,6 +749,7 @@ public class FtpClient
             catch(Exception err)
             {
                 Console.WriteLine(err);
+                FC.pro_win("* " + err.Message, Color.Red);
             }     
         }
 	
@@ -815,7 +819,9 @@ public class FtpClient
 	    //Define the properties for the OK button
 	    aboutOK.Location = new Point(110, 145);
 	    aboutOK.Text = "Close";
-            // aboutOK is a single shared button reused by every About dialog.
+            // aboutOK is a single shared button reused by every About dialog, so its handler is
+            // removed before it is attached again.
+            aboutOK.Click -= new EventHandler(AboutOK_Click);
             aboutOK.Click += new EventHandler(AboutOK_Click);
 	
 	    //Adds the label controls to the new form
@@ -965,7 +971,7 @@ public class FtpClient
 	    
 	private void ConnectOK_Click(object sender, System.EventArgs e)
         {
-	    // Any exception from connecting, including an unparsable port, is reported with the same
+	    // Any exception from connecting, including an unparsable port, is reported with its own
 	    // message, and the dialog stays open so the user can retry.
 	    FtpAccess upload = new FtpAccess();
 	    try 
@@ -974,9 +980,9 @@ public class FtpClient
 		upload.Connect_Protocol(pro_ser(), pro_port()); 	
 		connectForm.Close();        
 	    }
-	    catch(Exception)
+	    catch(Exception err)
 	    {
-	    	pro_win("* Already connected", Color.Red);	    
+	    	pro_win("* " + err.Message, Color.Red);	    
 	    }
 	}
 	
@@ -1021,12 +1027,13 @@ public class FtpClient
      	    try
             {
                 // Local is refreshed first, so it is refreshed even when the remote refresh throws
-                // without a connection; the exception is swallowed with no log entry.
+                // without a connection; the exception is logged.
                 LC.LocalView_Refresh_Click(sender, e);
                 RC.RemoteView_Refresh_Click(sender, e);
             }
-            catch(Exception)
+            catch(Exception err)
             {
+                FC.pro_win("* " + err.Message, Color.Red);
             }    
         }                
     

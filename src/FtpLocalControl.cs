@@ -134,8 +134,10 @@ namespace Ftp
 		{
 			ImageList LocalListImage = new ImageList();
 
-			string[] LocalFile = Directory.GetFiles(get_parent(current_path));
-			string[] LocalDir = Directory.GetDirectories(get_parent(current_path));
+			// The parent becomes the current folder, with one trailing "/" as GetListView keeps it.
+			current_path = get_parent(current_path).TrimEnd('/') + "/";
+			string[] LocalFile = Directory.GetFiles(current_path);
+			string[] LocalDir = Directory.GetDirectories(current_path);
 
 			Refresh();
 
@@ -163,7 +165,9 @@ namespace Ftp
 			foreach(ListViewItem item in LocalView.SelectedItems)
 			{
 				Console.WriteLine(item.Text.Trim());
-				GetListView(item.Text.Trim());
+				// Only folders, ".." among them, are opened; a file is left as it is.
+				if(Directory.Exists(current_path + item.Text.Trim()))
+					GetListView(item.Text.Trim());
 			}
 		}
 		
@@ -234,6 +238,9 @@ namespace Ftp
 			// get source directory
 			foreach(ListViewItem item in LocalView.SelectedItems)
 			{
+				// The ".." row has no sub-items and is no file or folder to delete.
+				if(item.SubItems.Count < 3)
+					continue;
 				// Check Directory or not
 				if(item.SubItems[2].Text.Equals("Dir"))
 				{
@@ -350,12 +357,12 @@ namespace Ftp
       
 			try
 			{
-				// parent directory
-				DirectoryInfo DirInfo = Directory.GetParent(path);
+				// parent directory; a trailing separator is dropped first
+				DirectoryInfo DirInfo = new DirectoryInfo(path).Parent;
 		
-				// Absolute Parent Path
-				ParentAbsolutePath = DirInfo.FullName;
-				System.Console.WriteLine(DirInfo.FullName);
+				// Absolute Parent Path; a root has no parent and stays where it is
+				ParentAbsolutePath = DirInfo == null ? path : DirInfo.FullName;
+				System.Console.WriteLine(ParentAbsolutePath);
 			}
 			catch(ArgumentNullException) 
 			{          
@@ -367,8 +374,7 @@ namespace Ftp
 					"characters.");
 			}
 
-			// On a root path GetParent returns null, so FullName throws a NullReferenceException,
-			// which these catches do not handle; on an argument error an empty string is returned.
+			// On an argument error an empty string is returned.
 			return ParentAbsolutePath;
 		}
 

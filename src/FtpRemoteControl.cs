@@ -211,12 +211,8 @@ namespace Ftp
 				// if the first char of the permissions sequence is a "d" then its a directory
 				data.isDirectory = data.permission[0] == 'd';
 
-				if(data.isDirectory)
-				{
-					// isDir is only ever set to true here, never reset, so after one folder line
-					// it stays true for later listings.
-					isDir = true;
-				}
+				// isDir follows the line just parsed, so IsDirectory and IsFile describe its item.
+				isDir = data.isDirectory;
 
 			}
 			catch
@@ -331,6 +327,9 @@ namespace Ftp
 				copyfile = item.Text.Trim();
 				copysource = copyfile;
 
+				// The ".." row has no sub-items and is no file or folder to delete.
+				if(item.SubItems.Count < 4)
+					continue;
 				// Check Directory or not
 				if(item.SubItems[3].Text.StartsWith("d"))
 				{

@@ -47,7 +47,7 @@ namespace Ftp
 			string file;
 			string sFile;
 			
-			// Each selected item is handled on its own; a failure in one is swallowed so the rest
+			// Each selected item is handled on its own; a failure in one is logged and the rest
 			// still upload.
 			foreach(ListViewItem  item in FtpLocalControl.LocalView.SelectedItems)
 			{
@@ -69,7 +69,7 @@ namespace Ftp
 						FC.SysStor(file,sFile);
 					}
 				}
-				catch(Exception){}
+				catch(Exception err){main.pro_win("* " + err.Message,Color.Red);}
 			}
 		}
 

@@ -30,7 +30,6 @@ public class FtpAccess
 	public void Connect_Protocol(string server,int port)
 	{
 		s=new Socket(AddressFamily.InterNetwork,SocketType.Stream,ProtocolType.Tcp);
-		byte[] buf=new byte[512];
 		byte[] bmsg=Encoding.ASCII.GetBytes("");
 		IPAddress ip=Dns.Resolve(server).AddressList[0];
 		IPEndPoint iep=new IPEndPoint(ip,port);
@@ -45,10 +44,8 @@ public class FtpAccess
 			Console.WriteLine("Connected to "+IPAddress.Parse(((IPEndPoint)s.RemoteEndPoint).Address.ToString())+" -> IP=" +IPAddress.Parse(((IPEndPoint)s.RemoteEndPoint).Address.ToString())+" PORT="+((IPEndPoint)s.RemoteEndPoint).Port);
 			Console.WriteLine("Local IP=" +IPAddress.Parse(((IPEndPoint)s.LocalEndPoint).Address.ToString())+" PORT="+((IPEndPoint)s.LocalEndPoint).Port);
 				
-			// Sends a zero-length buffer, then reads whatever bytes are already available into
-			// buf, which is then discarded.
+			// Sends a zero-length buffer, then reads the welcome banner as the first reply.
 			s.Send(bmsg,0,bmsg.Length,0);
-			s.Receive(buf,0,s.Available,0);
 			readCommandReply();
 			if(s.Connected)
 			{
@@ -62,8 +59,8 @@ public class FtpAccess
 					s.Close();
 				}
 				catch(SocketException e){Console.WriteLine("Connect_Protokoll: SocketException: "+e);}
-				catch(Exception)
-				{}
+				catch(Exception e)
+				{conn.pro_win("* "+e.Message,Color.Red);}
 			}
 			if(! s.Connected)
 			{
@@ -108,8 +105,6 @@ public class FtpAccess
 		conn.pro_win("PWD",Color.DarkGreen);
 		readCommandReply();
 
-		readCommandReply();
-
 		SysType();
 	}
 	
@@ -140,8 +135,6 @@ public class FtpAccess
 
 		readCommandReply();
 
-		readCommandReply();
-
 		SysList("");
 	}
 	
@@ -160,6 +153,8 @@ public class FtpAccess
 		readCommandReply();
 		
 		Socket slist=GetListSocket();
+		if(slist==null)
+			return;
 		
 		stor="STOR "+sfile;
 		conn.pro_win(stor,Color.DarkGreen);
@@ -167,24 +162,36 @@ public class FtpAccess
 		stor=stor+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(stor),stor.Length,0);
 
-		readCommandReply();
+		// As for RETR, only a 125 or 150 reply lets the file go on the data connection.
+		commandReply r=readCommandReply();
+		if(r.code!=125&&r.code!=150)
+		{
+			slist.Close();
+			throw new IOException(r.message);
+		}
 		
-		FileStream fr=new FileStream(cfile,FileMode.Open);
+		// Read access is enough, so read-only files and files open elsewhere can be sent.
+		FileStream fr=new FileStream(cfile,FileMode.Open,FileAccess.Read);
 		
 		byte[] buf=new byte[1024];
 		int n;
-		do
+		try
 		{
-			n=fr.Read(buf,0,1024);
-			slist.Send(buf,n,0);
+			do
+			{
+				n=fr.Read(buf,0,1024);
+				slist.Send(buf,n,0);
+			}
+			while(n==buf.Length);
 		}
-		while(n==buf.Length);
-		fr.Close();
-		// Closing the data socket marks the end of the upload for the server, so its completion
-		// reply can only be read after this.
-		slist.Close();
-
-		readCommandReply();
+		finally
+		{
+			fr.Close();
+			// Closing the data socket marks the end of the upload for the server, so its completion
+			// reply can only be read after this, also when sending failed.
+			slist.Close();
+			readCommandReply();
+		}
 		
 		SysList("");
 	}
@@ -202,6 +209,8 @@ public class FtpAccess
 		readCommandReply();
 		
 		Socket slist=GetListSocket();
+		if(slist==null)
+			return;
 		
 		stor="RETR "+sFile;
 		conn.pro_win(stor,Color.DarkGreen);
@@ -222,18 +231,24 @@ public class FtpAccess
 		int n;
 		FileStream fr=new FileStream(cFileDest,FileMode.Create);
 
-		
-		do
+		try
 		{
-			buf=new byte[512];
-			n=slist.Receive(buf,buf.Length,0);
-			fr.Write(buf,0,n);
+			do
+			{
+				buf=new byte[512];
+				n=slist.Receive(buf,buf.Length,0);
+				fr.Write(buf,0,n);
+			}
+			while(n>0);
 		}
-		while(n>0);
-
-		fr.Close();
-		slist.Close();
-		readCommandReply();
+		finally
+		{
+			// Also when the data connection breaks, the file and socket are released and the
+			// server's closing reply is read.
+			fr.Close();
+			slist.Close();
+			readCommandReply();
+		}
 	}
 	
 	
@@ -246,7 +261,6 @@ public class FtpAccess
 		s.Send(Encoding.ASCII.GetBytes(cwd),cwd.Length,0);
 		
 		commandReply r=readCommandReply();
-		readCommandReply();
 		conn.pro_win(r.message);
 		SysList("");
 	}
@@ -260,7 +274,6 @@ public class FtpAccess
 		rmd=rmd+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(rmd),rmd.Length,0);
 		readCommandReply();
-		readCommandReply();
 		SysList("");
 	}
 
@@ -270,7 +283,6 @@ public class FtpAccess
 		conn.pro_win(dele,Color.DarkGreen);
 		dele=dele+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(dele),dele.Length,0);
-		readCommandReply();
 		readCommandReply();
 		SysList("");
 	}
@@ -286,11 +298,13 @@ public class FtpAccess
 		// The passive data connection is opened before LIST is sent, so the listing has somewhere
 		// to arrive once the server answers.
 		Socket slist=GetListSocket();
+		if(slist==null)
+			return;
 		s.Send(Encoding.ASCII.GetBytes(list),list.Length,0);
 
 		int n;
-		// A 125 or 150 reply means the listing is coming on the data connection; any other code
-		// skips reading it, but the closing reply is still read below.
+		// A 125 or 150 reply means the listing is coming on the data connection, followed by a
+		// closing reply; any other code is the only reply.
 		commandReply r=readCommandReply();
 		if(r.code==125||r.code==150)
 		{
@@ -302,15 +316,15 @@ public class FtpAccess
 				n=slist.Receive(buf,buf.Length,0);
 				serverreply+=Encoding.ASCII.GetString(buf,0,n);
 			}
-			while(n>0 && ! serverreply.EndsWith(CRLF));
+			while(n>0);
 
 			Console.WriteLine(serverreply);
 			pwd="/home/";
 			Console.WriteLine(s.Connected);
 		
 			RC.processLISTResponse(serverreply);
+			readCommandReply();
 		}
-		readCommandReply();
 		conn.pro_win("List Complete ",Color.DarkRed);
 		slist.Close();
 	}
@@ -322,7 +336,6 @@ public class FtpAccess
 		byes+=CRLF;
 		s.Send(Encoding.ASCII.GetBytes(byes),byes.Length,0);
 		commandReply r=readCommandReply();
-		readCommandReply();
 		conn.pro_win(r.message,Color.DarkGreen);
 		s.Close();
 	}
@@ -398,13 +411,15 @@ public class FtpAccess
 		String serverreply="";
 		try
 		{
-			// Waits up to 30000 microseconds (30 ms) for data; if nothing is readable by then,
-			// code 0 and an empty message are returned without consuming anything.
-			if(s.Poll(30000,SelectMode.SelectRead))
+			// Waits up to 30000000 microseconds (30 s) for the reply; if nothing is readable by
+			// then, code 0 and an empty message are returned without consuming anything.
+			if(s.Poll(30000000,SelectMode.SelectRead))
 			{
+				// One byte at a time, so reading stops at the end of this reply and leaves the next
+				// one for the next call.
 				do
 				{
-					buf=new byte[512+12];
+					buf=new byte[1];
 
 					n=s.Receive(buf);
 					serverreply+=Encoding.ASCII.GetString(buf,0,n);
@@ -422,7 +437,7 @@ public class FtpAccess
 				{
 					do
 					{
-						buf=new byte[512+12];
+						buf=new byte[1];
 						n=s.Receive(buf);
 						serverreply+=Encoding.ASCII.GetString(buf,0,n);
 

@@ -50,10 +50,27 @@ namespace Ftp.Tests
 			Assert.Equal("", MainWindow.Item(FtpLocalControl.LocalView, "ab").SubItems[2].Text);
 			Assert.Equal("Dir", MainWindow.Item(FtpLocalControl.LocalView, "apt.conf.d").SubItems[2].Text);
 
+			// A file is not opened as a folder.
+			MainWindow.Select(FtpLocalControl.LocalView, "notes.txt");
+			MainWindow.Run(() => FtpClient.LC.LocalView_DoubleClick(null, null));
+			Assert.Equal(new[] { "..", "ab", "apt.conf.d", "notes.txt" }, MainWindow.Names(FtpLocalControl.LocalView));
+
 			MainWindow.Select(FtpLocalControl.LocalView, "..");
 			MainWindow.Run(() => FtpClient.LC.LocalView_DoubleClick(null, null));
 
 			Assert.Equal(new[] { "..", "inner" }, MainWindow.Names(FtpLocalControl.LocalView));
+
+			// getParentView goes up one folder at a time, and stays at the root.
+			MainWindow.Run(() => FtpClient.LC.getParentView());
+			Assert.Equal(Path.GetDirectoryName(folder) + "/", FtpLocalControl.current_path);
+			Assert.Contains(Path.GetFileName(folder), MainWindow.Names(FtpLocalControl.LocalView));
+			MainWindow.Run(() =>
+			{
+				for(int i = 0; i < 10; i++)
+					FtpClient.LC.getParentView();
+			});
+			Assert.Equal("/", FtpLocalControl.current_path);
+			Assert.Contains("tmp", MainWindow.Names(FtpLocalControl.LocalView));
 		}
 
 		[Fact]
@@ -79,7 +96,7 @@ namespace Ftp.Tests
 			File.WriteAllText(Path.Combine(folder, "kept.txt"), "x");
 			MainWindow.OpenLocal(folder);
 
-			MainWindow.Select(FtpLocalControl.LocalView, "gone.txt", "empty.d");
+			MainWindow.Select(FtpLocalControl.LocalView, "..", "gone.txt", "empty.d");
 			MainWindow.Run(() => FtpClient.deleteL.PerformClick());
 
 			Assert.Equal(new[] { "kept.txt" }, Directory.GetFileSystemEntries(folder).Select(Path.GetFileName));

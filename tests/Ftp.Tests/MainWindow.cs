@@ -39,14 +39,14 @@ namespace Ftp.Tests
 		/// <summary>
 		/// Logs in as the program's Quick Connect does, with the server name in its box.
 		/// </summary>
-		public static void Connect(FtpServer server, string password = FtpServer.Password)
+		public static void Connect(string host, int port, string password = FtpServer.Password)
 		{
 			Run(() =>
 			{
-				FtpClient.serverText.Text = "127.0.0.1";
+				FtpClient.serverText.Text = host;
 				FtpClient.userText.Text = FtpServer.User;
 				FtpClient.passText.Text = password;
-				new FtpAccess().Connect_Protocol("127.0.0.1", server.Port);
+				new FtpAccess().Connect_Protocol(host, port);
 			});
 		}
 

@@ -17,7 +17,7 @@ namespace Ftp.Tests
 		public RemoteTests(FtpServer server)
 		{
 			this.server = server;
-			MainWindow.Connect(server);
+			MainWindow.Connect("127.0.0.1", server.Port);
 			MainWindow.OpenLocal(local);
 		}
 
@@ -79,6 +79,10 @@ namespace Ftp.Tests
 			Assert.False(Directory.Exists(OnServer("old-dir")));
 			Assert.Null(MainWindow.Item(FtpRemoteControl.RemoteView, "old.txt"));
 			Assert.Null(MainWindow.Item(FtpRemoteControl.RemoteView, "old-dir"));
+
+			// The ".." row is neither file nor folder, and deleting it does nothing.
+			MainWindow.Select(FtpRemoteControl.RemoteView, "..");
+			MainWindow.Run(() => FtpClient.RC.RemoteView_Delete_Click(null, null));
 		}
 
 		[Fact]
@@ -91,7 +95,9 @@ namespace Ftp.Tests
 			MainWindow.Select(FtpLocalControl.LocalView, "Makefile");
 			MainWindow.Run(() => FtpClient.btnUpload.PerformClick());
 			MainWindow.Select(FtpLocalControl.LocalView, "up.bin");
-			MainWindow.Run(() => FtpClient.FC.transferL.PerformClick());
+			// Another program reading the file does not stop its upload.
+			using(File.OpenRead(Path.Combine(local, "up.bin")))
+				MainWindow.Run(() => FtpClient.FC.transferL.PerformClick());
 
 			Assert.Equal(Content, File.ReadAllBytes(OnServer("Makefile")));
 			Assert.Equal(Content, File.ReadAllBytes(OnServer("up.bin")));
@@ -136,7 +142,9 @@ namespace Ftp.Tests
 		public void TransfersRefuseFoldersAndParentName()
 		{
 			Directory.CreateDirectory(OnServer("remote-dir"));
+			Directory.CreateDirectory(OnServer("stored-dir"));
 			Directory.CreateDirectory(Path.Combine(local, "local.d"));
+			File.WriteAllBytes(Path.Combine(local, "stored-dir"), Content);
 			MainWindow.OpenLocal(local);
 			MainWindow.Run(() => FtpClient.RC.RemoteView_Refresh_Click(null, null));
 
@@ -154,7 +162,12 @@ namespace Ftp.Tests
 			Assert.EndsWith("* directory uploading is not supported\r\n", MainWindow.Log);
 			Assert.False(Directory.Exists(OnServer("local.d")));
 
-			// The session still answers after the refused folder download.
+			// The server refuses to store a file over its folder.
+			MainWindow.Select(FtpLocalControl.LocalView, "stored-dir");
+			MainWindow.Run(() => FtpClient.btnUpload.PerformClick());
+			Assert.True(Directory.Exists(OnServer("stored-dir")));
+
+			// The session still answers after the refused transfers.
 			File.WriteAllBytes(OnServer("after.bin"), Content);
 			MainWindow.Run(() => FtpClient.RC.RemoteView_Refresh_Click(null, null));
 			MainWindow.Select(FtpRemoteControl.RemoteView, "after.bin");
