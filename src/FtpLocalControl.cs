@@ -166,7 +166,7 @@ namespace Ftp
 			{
 				Console.WriteLine(item.Text.Trim());
 				// Only folders, ".." among them, are opened; a file is left as it is.
-				if(Directory.Exists(current_path + item.Text.Trim()))
+				if(Directory.Exists(current_dir(item.Text.Trim())))
 					GetListView(item.Text.Trim());
 			}
 		}
