@@ -111,11 +111,11 @@ public class FtpAccess
 	
 	public void SysMkd(String ndir)
 	{
-		String pwd="MKD "+ndir+"/";
-		conn.pro_win(pwd,Color.DarkGreen);
+		String mkd="MKD "+ndir+"/";
+		conn.pro_win(mkd,Color.DarkGreen);
 		
-		pwd=pwd+CRLF;
-		s.Send(Encoding.ASCII.GetBytes(pwd),pwd.Length,0);
+		mkd=mkd+CRLF;
+		s.Send(Encoding.ASCII.GetBytes(mkd),mkd.Length,0);
 
 		readCommandReply();
 
@@ -199,12 +199,12 @@ public class FtpAccess
 	
 	public void SysRetr(string cFileDest, string sFile)
 	{
-		String stor;
-		stor="TYPE I";
-		conn.pro_win(stor,Color.DarkGreen);
+		String retr;
+		retr="TYPE I";
+		conn.pro_win(retr,Color.DarkGreen);
 		
-		stor=stor+CRLF;
-		s.Send(Encoding.ASCII.GetBytes(stor),stor.Length,0);
+		retr=retr+CRLF;
+		s.Send(Encoding.ASCII.GetBytes(retr),retr.Length,0);
 		
 		readCommandReply();
 		
@@ -212,11 +212,11 @@ public class FtpAccess
 		if(slist==null)
 			return;
 		
-		stor="RETR "+sFile;
-		conn.pro_win(stor,Color.DarkGreen);
+		retr="RETR "+sFile;
+		conn.pro_win(retr,Color.DarkGreen);
 		
-		stor=stor+CRLF;
-		s.Send(Encoding.ASCII.GetBytes(stor),stor.Length,0);
+		retr=retr+CRLF;
+		s.Send(Encoding.ASCII.GetBytes(retr),retr.Length,0);
 		
 		// Only a 125 or 150 reply means the file is coming on the data connection; otherwise,
 		// as for a folder, the data socket is closed and nothing is written.
@@ -252,9 +252,9 @@ public class FtpAccess
 	}
 	
 	
-	public void SysCwd(string pwd)
+	public void SysCwd(string dir)
 	{
-		string cwd="CWD "+pwd;
+		string cwd="CWD "+dir;
 		conn.pro_win(cwd,Color.DarkGreen);
 
 		cwd=cwd+CRLF;
@@ -267,9 +267,9 @@ public class FtpAccess
 
 	
 	
-	public void SysRmd(string pwd)
+	public void SysRmd(string dir)
 	{
-		string rmd="RMD "+pwd;
+		string rmd="RMD "+dir;
 		conn.pro_win(rmd,Color.DarkGreen);
 		rmd=rmd+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(rmd),rmd.Length,0);
@@ -277,9 +277,9 @@ public class FtpAccess
 		SysList("");
 	}
 
-	public void SysRmf(string pwd)
+	public void SysRmf(string file)
 	{
-		string dele="DELE "+pwd;
+		string dele="DELE "+file;
 		conn.pro_win(dele,Color.DarkGreen);
 		dele=dele+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(dele),dele.Length,0);
@@ -350,9 +350,9 @@ public class FtpAccess
 			commandReply r=readCommandReply();
 
 			String pasvaddr;
-			String[] ipvar1;
-			String ip_var;
-			int ip_var2;
+			String[] parts;
+			String ip;
+			int port;
 			try
 			{
 				pasvaddr=r.message;
@@ -361,17 +361,17 @@ public class FtpAccess
 				// comma-separated numbers: four address parts and two port parts.
 				pasvaddr=pasvaddr.Remove(0,pasvaddr.IndexOf('(')+1);
 				pasvaddr=pasvaddr.Substring(0,pasvaddr.IndexOf(')'));
-				ipvar1=pasvaddr.Split(',');
-				 ip_var=ipvar1[0]+"."+ipvar1[1]+"."+ipvar1[2]+"."+ipvar1[3];
+				parts=pasvaddr.Split(',');
+				 ip=parts[0]+"."+parts[1]+"."+parts[2]+"."+parts[3];
 				 // The data port is the fifth number times 256 plus the sixth, so "...,4,1" gives
 				 // 4*256+1 = 1025.
-				 ip_var2=Convert.ToInt32(ipvar1[4])*256+Convert.ToInt32(ipvar1[5]);
-				Console.WriteLine("Welcome "+ip_var+" "+ip_var2);
+				 port=Convert.ToInt32(parts[4])*256+Convert.ToInt32(parts[5]);
+				Console.WriteLine("Welcome "+ip+" "+port);
 				Socket slist=new Socket(AddressFamily.InterNetwork,SocketType.Stream,ProtocolType.Tcp);
 				// Connects to the control connection's remote address, not the four address
 				// numbers from the reply; those are only logged.
 				IPAddress dataIp=((IPEndPoint)s.RemoteEndPoint).Address;
-				slist.Connect(new IPEndPoint(dataIp,ip_var2));
+				slist.Connect(new IPEndPoint(dataIp,port));
 
 				return slist;
 			}
