@@ -41,8 +41,8 @@ public class FtpAccess
 		}
 		if(s.Connected)
 		{
-			Console.WriteLine("Connected to "+IPAddress.Parse(((IPEndPoint)s.RemoteEndPoint).Address.ToString())+" -> IP=" +IPAddress.Parse(((IPEndPoint)s.RemoteEndPoint).Address.ToString())+" PORT="+((IPEndPoint)s.RemoteEndPoint).Port);
-			Console.WriteLine("Local IP=" +IPAddress.Parse(((IPEndPoint)s.LocalEndPoint).Address.ToString())+" PORT="+((IPEndPoint)s.LocalEndPoint).Port);
+			Console.WriteLine("Connected to "+((IPEndPoint)s.RemoteEndPoint).Address+" -> IP=" +((IPEndPoint)s.RemoteEndPoint).Address+" PORT="+((IPEndPoint)s.RemoteEndPoint).Port);
+			Console.WriteLine("Local IP=" +((IPEndPoint)s.LocalEndPoint).Address+" PORT="+((IPEndPoint)s.LocalEndPoint).Port);
 				
 			// Sends a zero-length buffer, then reads the welcome banner as the first reply.
 			s.Send(bmsg,0,bmsg.Length,0);
@@ -179,7 +179,7 @@ public class FtpAccess
 		{
 			do
 			{
-				n=fr.Read(buf,0,1024);
+				n=fr.Read(buf,0,buf.Length);
 				slist.Send(buf,n,0);
 			}
 			while(n==buf.Length);
@@ -445,7 +445,6 @@ public class FtpAccess
 					}
 					while(!stop|!serverreply.EndsWith(CRLF));
 				}
-				r.code=Convert.ToInt32(serverreply.Substring(0,3));
 				// Skips the code and separator (4 characters) and drops the trailing CRLF; for
 				// "227 Entering (1,2,3,4,4,1)\r\n" the message is "Entering (1,2,3,4,4,1)".
 				r.message=serverreply.Substring(4,serverreply.Length-6);
