@@ -259,14 +259,11 @@ namespace Ftp
 		{
 			Console.WriteLine("RemoteView_DoubleClick");
 
-			FtpClient main = new FtpClient();
-
-			string copysource, copyfile;
+			string copyfile;
 
 			foreach(ListViewItem item in RemoteView.SelectedItems)
 			{
 				copyfile = item.Text.Trim();
-				copysource = copyfile;
 				
 				// The path grows by one segment per double-click, including on "..", so it only
 				// mirrors the server while moving downward.
@@ -274,7 +271,7 @@ namespace Ftp
 		
 				Console.WriteLine(FtpAccess.s.Connected);
 				
-				FC.SysCwd(copysource);
+				FC.SysCwd(copyfile);
 				
 			}
 		}
@@ -320,12 +317,11 @@ namespace Ftp
 		/// </summary>
 		public void RemoteView_Delete_Click(Object sender, EventArgs e)
 		{
-			string copysource, copyfile;
+			string copyfile;
 
 			foreach(ListViewItem item in RemoteView.SelectedItems)
 			{	
 				copyfile = item.Text.Trim();
-				copysource = copyfile;
 
 				// The ".." row has no sub-items and is no file or folder to delete.
 				if(item.SubItems.Count < 4)
@@ -334,12 +330,12 @@ namespace Ftp
 				if(item.SubItems[3].Text.StartsWith("d"))
 				{
 					// Directory
-					FC.SysRmd(copysource);
+					FC.SysRmd(copyfile);
 				}
 				else if(item.SubItems[3].Text.StartsWith("-"))
 				{
 					// File
-					FC.SysRmf(copysource);
+					FC.SysRmf(copyfile);
 				}
 			}
 			Console.WriteLine("RemoteView - DeleteClick");
