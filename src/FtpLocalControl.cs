@@ -47,7 +47,6 @@ namespace Ftp
 			// Get Directory's and file's Name
 			string[] LocalDir = Directory.GetDirectories(current_path);
 			string[] LocalFile = Directory.GetFiles(current_path);
-			string[] Drives = Directory.GetLogicalDrives();
 
 			// Abstract Full Path
 			string current = current_dir("");
@@ -102,8 +101,6 @@ namespace Ftp
 			// Get Directory's and file's Name
 			string[] LocalDir = Directory.GetDirectories(current_dir(path));
 			string[] LocalFile = Directory.GetFiles(current_dir(path));
-
-			string[] drives = Directory.GetLogicalDrives();
 
 			// get current path
 			string current = current_dir(path);
@@ -323,9 +320,7 @@ namespace Ftp
 			arList.SubItems.Add(fi.Length.ToString());
 
 			// type: extension taken from the item's name
-			FileInfo fInfo = new FileInfo(substr);
-			string sArray2 = fInfo.Extension;
-			arList.SubItems.Add(sArray2.TrimStart('.'));
+			arList.SubItems.Add(fi.Extension.TrimStart('.'));
 
 			return arList;
 		}
@@ -336,8 +331,7 @@ namespace Ftp
 		private string current_dir(string path)
 		{		
 			// add path to directory
-			string mySource = "";
-			mySource = current_path + path.Trim();
+			string mySource = current_path + path.Trim();
 			// Drive
 			if(FtpClient.cbDrives.SelectedItem.ToString().Equals(path)) 
 			{
