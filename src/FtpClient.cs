@@ -109,10 +109,10 @@ public class FtpClient
    				
 	public String pro_ser()
 	{		
-	    String  b = serverText.Text;
+	    String  server = serverText.Text;
 	    // Only the space character is trimmed. Tabs and other white space stay in the value.
-	    b = b.Trim(new Char[]{' '});
-	    return b; 	
+	    server = server.Trim(new Char[]{' '});
+	    return server; 	
 	}
 	
 	//Responds to user input on the portText{TextBox}.  And converts from
@@ -123,8 +123,8 @@ public class FtpClient
 	    // Convert.ToInt32 throws FormatException for text that is not a number, including empty
 	    // text, and OverflowException for values outside the Int32 range. The caller must handle
 	    // both.
-	    int port1 = Convert.ToInt32(portText.Text);
-	    return port1; 				
+	    int port = Convert.ToInt32(portText.Text);
+	    return port; 				
 	}
 	
 	//Responds to user input on the userText{TextBox}.  And trims extra leading
@@ -973,11 +973,11 @@ public class FtpClient
         {
 	    // Any exception from connecting, including an unparsable port, is reported with its own
 	    // message, and the dialog stays open so the user can retry.
-	    FtpAccess upload = new FtpAccess();
+	    FtpAccess login = new FtpAccess();
 	    try 
 	    {
 		// The dialog closes only after Connect_Protocol returns without throwing.
-		upload.Connect_Protocol(pro_ser(), pro_port()); 	
+		login.Connect_Protocol(pro_ser(), pro_port()); 	
 		connectForm.Close();        
 	    }
 	    catch(Exception err)

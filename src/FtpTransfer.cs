@@ -78,12 +78,12 @@ namespace Ftp
 		/// </summary>
 		public void RemoteDownload(Object sender, EventArgs e)
 		{
-			string source, file;
+			string dest, file;
 
 			foreach(ListViewItem item in FtpRemoteControl.RemoteView.SelectedItems)
 			{
-				// copy source
-				source = FtpLocalControl.current_path + item.Text.Trim();
+				// copy destination
+				dest = FtpLocalControl.current_path + item.Text.Trim();
 				// copy file
 				file = item.Text.Trim();
 				Console.WriteLine("sFile: " + file);
@@ -101,7 +101,7 @@ namespace Ftp
 				{
 					// Any exception from the retrieve is reported as a folder download, whatever
 					// its real cause.
-					FC.SysRetr(source, file);
+					FC.SysRetr(dest, file);
 				}
 				catch(Exception)
 				{
