@@ -13,7 +13,7 @@ public class FtpAccess
 	public string acsize;
 	private const string CRLF = "\r\n";
 	public static Socket s;
-	public FtpClient conn=new FtpClient();
+	public FtpClient main=new FtpClient();
 	public FtpRemoteControl RC = new FtpRemoteControl();
 	public string pwd="";
 
@@ -55,12 +55,12 @@ public class FtpAccess
 				catch(System.ArgumentOutOfRangeException)
 				{
 					Console.WriteLine("Connection failed");
-					conn.pro_win("Connection failed",Color.Red);
+					main.pro_win("Connection failed",Color.Red);
 					s.Close();
 				}
 				catch(SocketException e){Console.WriteLine("Connect_Protokoll: SocketException: "+e);}
 				catch(Exception e)
-				{conn.pro_win("* "+e.Message,Color.Red);}
+				{main.pro_win("* "+e.Message,Color.Red);}
 			}
 			if(! s.Connected)
 			{
@@ -72,15 +72,15 @@ public class FtpAccess
 
 	public void UserLogin()
 	{
-		string user=("USER "+conn.pro_usr()+CRLF);
+		string user=("USER "+main.pro_usr()+CRLF);
 		Console.WriteLine("Userlogin: "+user);
-		String password=("PASS "+conn.pro_pass()+CRLF);
+		String password=("PASS "+main.pro_pass()+CRLF);
 		Console.WriteLine("Userlogin; PASS (hidden)");
 		s.Send(Encoding.ASCII.GetBytes(user),user.Length,0);
-		conn.pro_win("User "+conn.pro_usr(),Color.DarkGreen);
+		main.pro_win("User "+main.pro_usr(),Color.DarkGreen);
 		readCommandReply();
 		s.Send(Encoding.ASCII.GetBytes(password),password.Length,0);
-		conn.pro_win("Pass (hidden)",Color.DarkGreen);
+		main.pro_win("Pass (hidden)",Color.DarkGreen);
 		readCommandReply();
 		SysCom();		
 	}
@@ -91,7 +91,7 @@ public class FtpAccess
 		String syst="SYST";
 		syst=syst+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(syst),syst.Length,0);
-		conn.pro_win("SYST",Color.DarkGreen);
+		main.pro_win("SYST",Color.DarkGreen);
 		readCommandReply();
 		SysPwd();
 	}
@@ -102,7 +102,7 @@ public class FtpAccess
 		String pwd="PWD";
 		pwd=pwd+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(pwd),pwd.Length,0);
-		conn.pro_win("PWD",Color.DarkGreen);
+		main.pro_win("PWD",Color.DarkGreen);
 		readCommandReply();
 
 		SysType();
@@ -112,7 +112,7 @@ public class FtpAccess
 	public void SysMkd(String ndir)
 	{
 		String mkd="MKD "+ndir+"/";
-		conn.pro_win(mkd,Color.DarkGreen);
+		main.pro_win(mkd,Color.DarkGreen);
 		
 		mkd=mkd+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(mkd),mkd.Length,0);
@@ -128,7 +128,7 @@ public class FtpAccess
 	public void SysType()
 	{
 		String type="TYPE A";
-		conn.pro_win(type,Color.DarkGreen);
+		main.pro_win(type,Color.DarkGreen);
 		
 		type=type+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(type),type.Length,0);
@@ -145,7 +145,7 @@ public class FtpAccess
 		// Binary mode keeps file bytes unchanged in transfer, whereas the ASCII mode set after
 		// login may rewrite line endings.
 		stor="TYPE I";
-		conn.pro_win(stor,Color.DarkGreen);
+		main.pro_win(stor,Color.DarkGreen);
 		
 		stor=stor+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(stor),stor.Length,0);
@@ -157,7 +157,7 @@ public class FtpAccess
 			return;
 		
 		stor="STOR "+sfile;
-		conn.pro_win(stor,Color.DarkGreen);
+		main.pro_win(stor,Color.DarkGreen);
 		
 		stor=stor+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(stor),stor.Length,0);
@@ -201,7 +201,7 @@ public class FtpAccess
 	{
 		String retr;
 		retr="TYPE I";
-		conn.pro_win(retr,Color.DarkGreen);
+		main.pro_win(retr,Color.DarkGreen);
 		
 		retr=retr+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(retr),retr.Length,0);
@@ -213,7 +213,7 @@ public class FtpAccess
 			return;
 		
 		retr="RETR "+sFile;
-		conn.pro_win(retr,Color.DarkGreen);
+		main.pro_win(retr,Color.DarkGreen);
 		
 		retr=retr+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(retr),retr.Length,0);
@@ -255,13 +255,13 @@ public class FtpAccess
 	public void SysCwd(string dir)
 	{
 		string cwd="CWD "+dir;
-		conn.pro_win(cwd,Color.DarkGreen);
+		main.pro_win(cwd,Color.DarkGreen);
 
 		cwd=cwd+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(cwd),cwd.Length,0);
 		
 		commandReply r=readCommandReply();
-		conn.pro_win(r.message);
+		main.pro_win(r.message);
 		SysList("");
 	}
 
@@ -270,7 +270,7 @@ public class FtpAccess
 	public void SysRmd(string dir)
 	{
 		string rmd="RMD "+dir;
-		conn.pro_win(rmd,Color.DarkGreen);
+		main.pro_win(rmd,Color.DarkGreen);
 		rmd=rmd+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(rmd),rmd.Length,0);
 		readCommandReply();
@@ -280,7 +280,7 @@ public class FtpAccess
 	public void SysRmf(string file)
 	{
 		string dele="DELE "+file;
-		conn.pro_win(dele,Color.DarkGreen);
+		main.pro_win(dele,Color.DarkGreen);
 		dele=dele+CRLF;
 		s.Send(Encoding.ASCII.GetBytes(dele),dele.Length,0);
 		readCommandReply();
@@ -292,7 +292,7 @@ public class FtpAccess
 	{
 		Console.WriteLine("in list");
 		String list="LIST"+current_pwd;
-		conn.pro_win(list,Color.DarkGreen);
+		main.pro_win(list,Color.DarkGreen);
 		
 		list=list+CRLF;
 		// The passive data connection is opened before LIST is sent, so the listing has somewhere
@@ -325,18 +325,18 @@ public class FtpAccess
 			RC.processLISTResponse(serverreply);
 			readCommandReply();
 		}
-		conn.pro_win("List Complete ",Color.DarkRed);
+		main.pro_win("List Complete ",Color.DarkRed);
 		slist.Close();
 	}
 
 	public void SysClose()
 	{
 		string byes="QUIT";
-		conn.pro_win(byes,Color.DarkGreen);
+		main.pro_win(byes,Color.DarkGreen);
 		byes+=CRLF;
 		s.Send(Encoding.ASCII.GetBytes(byes),byes.Length,0);
 		commandReply r=readCommandReply();
-		conn.pro_win(r.message,Color.DarkGreen);
+		main.pro_win(r.message,Color.DarkGreen);
 		s.Close();
 	}
 
@@ -344,7 +344,7 @@ public class FtpAccess
 
 		{
 			string pasv="PASV";                         
-			conn.pro_win(pasv,Color.DarkGreen);                
+			main.pro_win(pasv,Color.DarkGreen);                
 			pasv=pasv+CRLF;
 			s.Send(Encoding.ASCII.GetBytes(pasv),pasv.Length,0);
 			commandReply r=readCommandReply();
@@ -378,7 +378,7 @@ public class FtpAccess
 			catch(SocketException e)
 			{
 				Console.WriteLine("Socket.Connect: "+e);
-				conn.pro_win("Connection failed (Connection timed out)",Color.Red);
+				main.pro_win("Connection failed (Connection timed out)",Color.Red);
 				// Callers get null when the data connection cannot be made.
 				return null;
 			}
@@ -450,7 +450,7 @@ public class FtpAccess
 				r.message=serverreply.Substring(4,serverreply.Length-6);
 				Console.WriteLine(r.code+" "+r.message);
 				
-				conn.pro_win(r.code+" "+r.message);
+				main.pro_win(r.code+" "+r.message);
 			}
 		}
 		catch(Exception)
